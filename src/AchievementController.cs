@@ -43,6 +43,7 @@ public class AchievementController : MonoBehaviour {
         GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
         // Activate the Google Play Games platform
         GooglePlayGames.PlayGamesPlatform.Activate();
+        SignIn();
     }
 
     /// <summary>

@@ -14,6 +14,8 @@ public class InAppHandler : MonoBehaviour {
 	public static string packageId = string.Empty;
 	private static bool initialized = false;
 	public static bool areAdsDisabled = false;
+	// The purchase verification server.
+	public static string verifyUrl = "http://203.0.113.10/inapp/index.php/api/inapp/verify";
 	private HUDScript mHud = null;
 
 	public void Start () {
@@ -132,7 +134,7 @@ public class InAppHandler : MonoBehaviour {
 		Hashtable headers = new Hashtable ();
 		headers.Add ("Content-Type","application/json");
 		UTF8Encoding encoding = new UTF8Encoding();
-		var www = new WWW ("http://203.0.113.10/inapp/index.php/api/inapp/verify", encoding.GetBytes (dataToVerify1), headers);
+		var www = new WWW (verifyUrl, encoding.GetBytes (dataToVerify1), headers);
 		StartCoroutine( WaitForRequest( www ) );
 		return www; //not required, but you can access the WWW object used in this method to validate from your own loops.
 	}

@@ -238,7 +238,7 @@ public class LevelLoad : MonoBehaviour {
 			nextButton.SetActive	 (true);
 			backButton.SetActive	 (true);
 
-			LeanTween.moveLocalX (LevelUpTo20, LevelUpTo20.transform.position.x - 850, 1f);
+			LeanTween.moveLocalX (LevelUpTo20, LevelUpTo20.transform.position.x - 850, 1f).setOnComplete (() => DoneAnimation (LevelUpTo20));
 			current++;
 		}
 		if (down == 2 && isLast == false) {
@@ -251,7 +251,7 @@ public class LevelLoad : MonoBehaviour {
 			LevelUpTo30.SetActive (true);
 			nextButton.SetActive	 (true);
 			backButton.SetActive	 (true);
-			LeanTween.moveLocalX (LevelUpTo30, LevelUpTo30.transform.position.x - 850, 1f);
+			LeanTween.moveLocalX (LevelUpTo30, LevelUpTo30.transform.position.x - 850, 1f).setOnComplete (() => DoneAnimation (LevelUpTo30));
 			current++;
 		}
 		if (down == 3 && isLast == false) {
@@ -264,7 +264,7 @@ public class LevelLoad : MonoBehaviour {
 			LevelUpTo40.SetActive (true);
 			nextButton.SetActive	 (false);
 			backButton.SetActive	 (true);
-			LeanTween.moveLocalX (LevelUpTo40, LevelUpTo40.transform.position.x - 850, 1f);
+			LeanTween.moveLocalX (LevelUpTo40, LevelUpTo40.transform.position.x - 850, 1f).setOnComplete (() => DoneAnimation (LevelUpTo40));
 			current++;
 		}
 		down++;
@@ -291,7 +291,7 @@ public class LevelLoad : MonoBehaviour {
 				nextButton.SetActive	 (true);
 									backButton.SetActive	 (false);
 
-							LeanTween.moveLocalX (LevelUpTo10, LevelUpTo10.transform.position.x - 850, 1f);
+							LeanTween.moveLocalX (LevelUpTo10, LevelUpTo10.transform.position.x - 850, 1f).setOnComplete (() => DoneAnimation (LevelUpTo10));
 							current--;
 							down--;
 							break;
@@ -305,7 +305,7 @@ public class LevelLoad : MonoBehaviour {
 				backButton.SetActive	 (true);
 							LevelUpTo20.transform.position = new Vector3(LevelUpTo20.transform.position.x+850,LevelUpTo20.transform.position.y,LevelUpTo20.transform.position.z);
 							LevelUpTo20.SetActive (true);
-							LeanTween.moveLocalX (LevelUpTo20, LevelUpTo20.transform.position.x - 850, 1f);
+							LeanTween.moveLocalX (LevelUpTo20, LevelUpTo20.transform.position.x - 850, 1f).setOnComplete (() => DoneAnimation (LevelUpTo20));
 							current--;
 							down--;
 							break;
@@ -319,7 +319,7 @@ public class LevelLoad : MonoBehaviour {
 				nextButton.SetActive	 (true);
 									backButton.SetActive	 (true);
 				LevelUpTo30.SetActive (true);
-							LeanTween.moveLocalX (LevelUpTo30, LevelUpTo30.transform.position.x - 850, 1f);
+							LeanTween.moveLocalX (LevelUpTo30, LevelUpTo30.transform.position.x - 850, 1f).setOnComplete (() => DoneAnimation (LevelUpTo30));
 							current--;
 							down--;
 							break;

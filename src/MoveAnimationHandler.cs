@@ -91,6 +91,7 @@ public class MoveAnimationHandler : MonoBehaviour {
 	public void StartMoveAnimation(){
 		
 				isObjectDead = false;
+				callBackCount = 0;
 				timeToMove = totalTime - 2;
 				
 				
@@ -218,14 +219,12 @@ public class MoveAnimationHandler : MonoBehaviour {
 		
 		if (movEndGameObj != null && movEndFunction != null && movEndFunction != string.Empty){
 						
-						// The callback fires only when the count equals the target count, that is
-						// on the completion after all targets have finished, once per
-						// StartMoveAnimation.
+						// The callback fires once per StartMoveAnimation, when all its objects have
+						// arrived.
+						callBackCount ++;
 						if (callBackCount == gameObjsToMov.Length){
 								movEndGameObj.SendMessage(movEndFunction);
 						}
-						
-						callBackCount ++;
 				}
 
 	}

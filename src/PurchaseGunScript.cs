@@ -309,8 +309,8 @@ public class PurchaseGunScript : MonoBehaviour
             PreferenceManager.addGameGold(-GunsPrice[i]);
         GameObject.Find("TopBar").GetComponent<TopBarScript>().setGameData();
             PreferenceManager.setPurchasedGunItem(gun);
-        AchievementController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_1");
-        AchievementController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_2");
+        AchievementController.UnlockAchievement(AchievementController.FIRST_GUN_BOUGHT);
+        AchievementController.UnlockAchievement(AchievementController.ALL_GUN_BOUGHT);
     }
 
     private void BackButtonPressed()

@@ -1,0 +1,6 @@
+/// <summary>
+/// A bullet type's properties.
+/// </summary>
+public class BulletDTO {
+	public int MaxBulletHits;
+}
