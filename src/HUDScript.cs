@@ -466,17 +466,18 @@ public void DialogPurchaseNoBtnAction()
 	}
 	
 	/// <summary>
-	/// Setting isLevelCompleted as well stops further level-end handling. The fail panel shows only
-	/// if the complete panel has not already been shown.
+	/// Setting isLevelCompleted as well stops further level-end handling. The fail panel shows once,
+	/// and only if the complete panel has not already been shown.
 	/// </summary>
 	public void showLevelFailPanel()
 	{
+		bool wasFailedShown = Constant.isLevelFailedShown;
 		Constant.isLevelFailedShown=true;
 		Constant.isLevelCompleted=true;
 		Constant.enemyKilledCountInOneBullet = 0;
 
 		
-		if(!Constant.isLevelCompletedShown && Constant.isLevelFailedShown)
+		if(!Constant.isLevelCompletedShown && !wasFailedShown)
 		{
 			isTiming=false;
 			GameObject.Find("btnFire").transform.collider.enabled = false;

@@ -55,6 +55,7 @@ public class Pistol : MonoBehaviour {
 		}
 
 		else{
+			mHud.startFading();
 			Constant.enableBulletAnimation = true;
 		}
 	}
