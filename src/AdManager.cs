@@ -18,12 +18,11 @@ public static class AdManager {
 	static InterstitialAd interstitial;
 
 	public static void ShowAdmobBanner(BannerView banner) {
-		if (AdsRemoved) {
-			return;
+		if (!AdsRemoved) {
+			banner.LoadAd(new AdRequest.Builder().Build());
+			banner.Show();
+			setBannerLoaded(banner, true);
 		}
-		banner.LoadAd(new AdRequest.Builder().Build());
-		banner.Show();
-		setBannerLoaded(banner, true);
 	}
 
 	public static void HideAdmobBanner(BannerView banner) {
@@ -45,11 +44,10 @@ public static class AdManager {
 	}
 
 	public static void RequestAdMobInterstitial() {
-		if (AdsRemoved) {
-			return;
+		if (!AdsRemoved) {
+			interstitial = new InterstitialAd(interstitialAdUnitId);
+			interstitial.LoadAd(new AdRequest.Builder().Build());
 		}
-		interstitial = new InterstitialAd(interstitialAdUnitId);
-		interstitial.LoadAd(new AdRequest.Builder().Build());
 	}
 
 	public static void LoadMopubInterstitial() {

@@ -84,7 +84,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public bool Playing { get { return playing; } }
 
 	// The frame last entered; -1 from a Play until the next Update.
-	public int CurrentFrame { get { return frame; } }
 
 	tk2dSpriteAnimationClip defaultClip()
 	{

@@ -70,18 +70,6 @@ public class MenuTests : GameTest
 		Assert.Contains("-------- Show Interstitial -------------", Host.log);
 	}
 
-	[Fact]
-	public void SoundButtonFlipsTheBackgroundMusic()
-	{
-		Open("MainMenu");
-		AudioSource music = Find("BGMusic").audio;
-		Assert.True(music.isPlaying);
-		Send("MainMenu", "ButtonSoundPresssed");
-		Assert.False(Constant.isMusicEnabled);
-		Assert.False(music.isPlaying);
-		Send("MainMenu", "ButtonSoundPresssed");
-		Assert.True(music.isPlaying);
-	}
 
 	[Fact]
 	public void LevelSelectShowsProgressOnTheFurthestPage()

@@ -59,18 +59,8 @@ namespace GoogleMobileAds.Api
 
 	public class InterstitialAd
 	{
-		bool loadAsked;
-
 		public InterstitialAd(string adUnitId) { }
 
-		public void LoadAd(AdRequest request)
-		{
-			loadAsked = true;
-			AdLog.requests.Add("InterstitialAd.LoadAd");
-		}
-
-		public bool IsLoaded() { return loadAsked; }
-
-		public void Show() { AdLog.requests.Add("InterstitialAd.Show"); }
+		public void LoadAd(AdRequest request) { AdLog.requests.Add("InterstitialAd.LoadAd"); }
 	}
 }

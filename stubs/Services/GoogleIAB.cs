@@ -38,54 +38,28 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
-	// Each raise calls the subscribers at once, and only if there are any.
-	internal static void raiseBillingSupported()
-	{
-		Action handler = billingSupportedEvent;
-		if (handler != null) handler();
-	}
+	// Each raise calls the subscribers at once, if there are any.
+	internal static void raiseBillingSupported() { billingSupportedEvent?.Invoke(); }
 
-	internal static void raiseBillingNotSupported(string error)
-	{
-		Action<string> handler = billingNotSupportedEvent;
-		if (handler != null) handler(error);
-	}
+	internal static void raiseBillingNotSupported(string error) { billingNotSupportedEvent?.Invoke(error); }
 
 	internal static void raiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{
-		Action<List<GooglePurchase>, List<GoogleSkuInfo>> handler = queryInventorySucceededEvent;
-		if (handler != null) handler(purchases, skus);
+		queryInventorySucceededEvent?.Invoke(purchases, skus);
 	}
 
 	internal static void raisePurchaseCompleteAwaitingVerification(string purchaseData, string signature)
 	{
-		Action<string, string> handler = purchaseCompleteAwaitingVerificationEvent;
-		if (handler != null) handler(purchaseData, signature);
+		purchaseCompleteAwaitingVerificationEvent?.Invoke(purchaseData, signature);
 	}
 
-	internal static void raisePurchaseSucceeded(GooglePurchase purchase)
-	{
-		Action<GooglePurchase> handler = purchaseSucceededEvent;
-		if (handler != null) handler(purchase);
-	}
+	internal static void raisePurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
 
-	internal static void raisePurchaseFailed(string error)
-	{
-		Action<string> handler = purchaseFailedEvent;
-		if (handler != null) handler(error);
-	}
+	internal static void raisePurchaseFailed(string error) { purchaseFailedEvent?.Invoke(error); }
 
-	internal static void raiseConsumePurchaseSucceeded(GooglePurchase purchase)
-	{
-		Action<GooglePurchase> handler = consumePurchaseSucceededEvent;
-		if (handler != null) handler(purchase);
-	}
+	internal static void raiseConsumePurchaseSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
 
-	internal static void raiseConsumePurchaseFailed(string error)
-	{
-		Action<string> handler = consumePurchaseFailedEvent;
-		if (handler != null) handler(error);
-	}
+	internal static void raiseConsumePurchaseFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
 
 	internal static void clearSubscribers()
 	{

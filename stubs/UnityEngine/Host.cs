@@ -41,12 +41,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void Separate(GameObject a, GameObject b)
-		{
-			send(a, b, "OnCollisionExit2D", Vector2.zero);
-			send(b, a, "OnCollisionExit2D", Vector2.zero);
-		}
-
 		static bool touching(GameObject a, GameObject b)
 		{
 			Collider2D ca = a.collider2D, cb = b.collider2D;
@@ -89,7 +83,6 @@ namespace UnityEngine
 			Input.reset();
 			PlayerPrefs.values.Clear();
 			Physics2D.ignored.Clear();
-			Physics.ignored.Clear();
 			Social.Active = new SocialPlatforms.NoPlatform();
 			Application.loadedLevelName = "";
 			SetScreen(800, 480);

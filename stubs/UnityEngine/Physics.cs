@@ -118,13 +118,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
-
-		public static void IgnoreCollision(Collider a, Collider b)
-		{
-			ignored.Add((a, b));
-			ignored.Add((b, a));
-		}
+		// No 3D contacts are ever reported here, so there is nothing to ignore.
+		public static void IgnoreCollision(Collider a, Collider b) { }
 
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
 
