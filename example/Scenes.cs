@@ -346,7 +346,7 @@ public static class Scenes
 		Set(hud, "Overlay", Make("Overlay", hudObject, 0, 0, null, false));
 		GameObject refill = Make("bulletsRefillButton", hudObject, -300, 210, null, false);
 		Audio(refill, "refill");
-		for (int i = 0; i < 10; i++) Make("bullet" + i, refill, i * 20, 0).AddComponent<tk2dSprite>();
+		for (int i = 0; i < 5; i++) Make("bullet" + i, refill, i * 20, 0, null, false).AddComponent<tk2dSprite>();
 		Set(hud, "bulletsRefillButton", refill);
 		Set(hud, "DialogPanel", Make("DialogPanel", hudObject, 0, 0, null, false));
 		Set(hud, "LevelFailPanel", Make("LevelFailPanel", hudObject, 0, 0, null, false));
@@ -364,7 +364,7 @@ public static class Scenes
 
 		GameObject storePanel = Make("StoreScenePanel", hudObject, 0, 0, null, false);
 		TopBar(storePanel);
-		PurchaseGunScript store = GunStore(storePanel, bullets);
+		PurchaseGunScript store = GunStore(storePanel, bullets, selected);
 		Set(hud, "StoreScenePanel", storePanel);
 		Set(hud, "PurchasePanel", store.gameObject);
 
@@ -385,7 +385,7 @@ public static class Scenes
 	}
 
 	// The in-level gun store: a button per gun; the pistol and the shotgun show a label once owned.
-	static PurchaseGunScript GunStore(GameObject parent, GameObject bullets)
+	static PurchaseGunScript GunStore(GameObject parent, GameObject bullets, GameObject selected)
 	{
 		GameObject panel = Make("PurchasePanel", parent);
 		PurchaseGunScript store = panel.AddComponent<PurchaseGunScript>();
@@ -394,8 +394,7 @@ public static class Scenes
 		store.PurchaseEnergyDialog = Make("PurchaseEnergyDialog", panel, 0, 0, null, false);
 		store.DialogPanel = Make("DialogPanel", panel, 0, 0, null, false);
 		store.NextButton = Make("NextButton", panel, 300, -200);
-		store.SelectedGun = Make("StoreSelectedGun", panel);
-		store.SelectedGun.AddComponent<tk2dSprite>();
+		store.SelectedGun = selected;
 		store.totalCashText = Text<TextMesh>("totalCash", panel);
 		store.knifeGunPrice = Text<tk2dTextMesh>("knifePrice", panel);
 		store.bubbleGunPrice = Text<tk2dTextMesh>("bubblePrice", panel);

@@ -78,6 +78,7 @@ public class FuelManager : MonoBehaviour {
 			secondsPlayed = maxSecToRefillFuel;
 
 		fuelValue = secondsPlayed / maxSecToRefillFuel;
+		Constant.timeToNotify = RemainingSeconds;
 
 		// Saves only while the stored value is below full and a TopBar exists to show it.
 		if (secondsPlayed<=maxSecToRefillFuel && PreferenceManager.getFuelValue()<1 && PreferenceManager.getFuelValue() >= 0 && !(GameObject.Find("TopBar")==null))

@@ -32,6 +32,9 @@ public class GrenadeGun : MonoBehaviour {
 			Bullet middleBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,dir ,transform.rotation);
 			Bullet upperBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,dir ,transform.rotation);
 			Bullet lowerBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,dir ,transform.rotation);
+			middleBullet.resetBullet();
+			upperBullet.resetBullet();
+			lowerBullet.resetBullet();
 
 			Vector3 fire = (dir -transform.position).normalized;
 			Vector3 middleDirection = new Vector3(fire.x, fire.y, 0f);

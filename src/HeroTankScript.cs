@@ -96,7 +96,7 @@ public class HeroTankScript : MonoBehaviour {
 			// Pooled bullets are reused, so their state is reset before force is applied.
 			b.resetBullet();
 			
-			b.gameObject.rigidbody.AddForce((BulletStartPosition - transform.position).normalized * BULLETSPEED,ForceMode.Impulse);
+			b.gameObject.rigidbody2D.AddForce((BulletStartPosition - transform.position).normalized * BULLETSPEED,ForceMode2D.Impulse);
 		}
 		else
 		{

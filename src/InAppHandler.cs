@@ -281,6 +281,7 @@ public class InAppHandler : MonoBehaviour {
 			EventLogManager.logGAEvents("Level" + Constant.CURRENT_LEVEL+"SkipLevel:Success" );
 		}
 		if(productID.Equals("sca.brefill")){
+			GoogleIAB.consumeProduct("sca.brefill");
 			GameObject.Find("HUD").GetComponent<HUDScript>().updateBulletStatus();
 		}
 	}

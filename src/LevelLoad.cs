@@ -140,6 +140,7 @@ public class LevelLoad : MonoBehaviour {
 			LevelUpTo10.SetActive (false);
 			LevelUpTo20.SetActive (false);
 			LevelUpTo40.SetActive (true);
+			down = 4;
 			current = 4;
 			Pos10 = LevelUpTo40.transform.position;
 			LevelUpTo40.transform.position = new Vector3(LevelUpTo40.transform.position.x+850,LevelUpTo40.transform.position.y,LevelUpTo40.transform.position.z);

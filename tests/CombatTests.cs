@@ -34,9 +34,16 @@ public class CombatTests : PlayTest
 		Assert.Equal("x4", Text("txtBullets"));
 
 		Gun().gunType = Constant.Guns.Gernade;
-		Fire();
+		GameObject shell = Fire();
 		Assert.Equal(3, Shots().Count(s => s.name == "Bullet(Clone)"));
 		Assert.Equal("x2", Text("txtBullets"));
+		// A new shell is armed as a pooled bullet: three wall hits take it back.
+		GameObject wall = Body("wall", "ConcreteWall", 0, 100);
+		wall.AddComponent<AudioSource>();
+		for (int i = 0; i < 3; i++) Hit(shell, wall);
+		Step();
+		Assert.True(Gone(shell));
+		Assert.Empty(Host.errors);
 		Gun().gunType = Constant.Guns.ShotGun;
 		Fire();
 		Assert.Equal(3, Shots().Select(s => s.rigidbody2D.velocity.y).Distinct().Count());
@@ -53,7 +60,7 @@ public class CombatTests : PlayTest
 		OpenLevel(1);
 		for (int i = 0; i < 5; i++) Fire();
 		Assert.Equal("x0", Text("txtBullets"));
-		Assert.False(Shown("bullet0"));
+		Assert.DoesNotContain(Find("bulletsRefillButton").transform.Cast<Transform>(), t => t.gameObject.activeSelf);
 		Run(3f);	// the blinking of the last shot is over
 		Fire();
 		Assert.Equal(5, Shots().Length);

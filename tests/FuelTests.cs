@@ -66,13 +66,19 @@ public class FuelTests : GameTest
 	[Fact]
 	public void QuitSavesTheFuelAndSchedulesTheReminderForTheSecondsToFull()
 	{
+		// The main menu has no top bar: the seconds to full come from the fuel itself.
 		PreferenceManager.setFuelValue(0.5f);
-		Open("LevelMenu");
+		Open("MainMenu");
 		Host.Quit();
 		Assert.InRange((DateTime.Now - PreferenceManager.getGameCloseTime()).TotalSeconds, 0, 5);
 		Assert.Equal(0.5f, PreferenceManager.getFuelValue(), 2);
 		string[] exit = Assert.Single(Calls("appExit"));
 		Assert.InRange(int.Parse(exit[2]), 298000, 300000);
+		// A full tank asks for no reminder.
+		FuelManager.FillFuel();
+		Step();
+		Host.Quit();
+		Assert.Equal("-2000000", Calls("appExit")[1][2]);
 	}
 
 	[Fact]

@@ -68,7 +68,6 @@ public class MechanicsTests : GameTest
 			tank.maxBullets = 2;
 			tank.BULLETSPEED = 10;
 			tank.BulletPrefab = Scenes.BulletPrefab("TankShot");
-			tank.BulletPrefab.gameObject.AddComponent<Rigidbody>();
 		});
 		Host.Touch(new Vector3(500, 340, 0), true);
 		Step();
@@ -83,7 +82,7 @@ public class MechanicsTests : GameTest
 		Tap(Find("btnFire"));
 		Tap(Find("btnFire"));
 		Assert.Equal(2, shots().Length);
-		Assert.Equal(new Vector3(7.07f, 7.07f, 0), shots()[0].rigidbody.velocity, new VectorClose());
+		Assert.Equal(new Vector3(7.07f, 7.07f, 0), (Vector3)shots()[0].rigidbody2D.velocity, new VectorClose());
 	}
 
 	[Fact]

@@ -115,6 +115,23 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void FromTheLastPageBackThenNextReturnsToIt()
+	{
+		foreach (int level in new[] { 16, 31, 46 }) PreferenceManager.SetIsLevelComplete(1, level, true);
+		Open("LevelMenu");
+		Run(1.1f);
+		LevelLoad load = Levels();
+		Assert.True(load.LevelUpTo40.activeSelf);
+		Swipe(600, 450);
+		Assert.True(load.LevelUpTo40.activeSelf);
+		Swipe(450, 600);
+		Assert.True(load.LevelUpTo30.activeSelf);
+		Run(1.1f);
+		Swipe(600, 450);
+		Assert.True(load.LevelUpTo40.activeSelf);
+	}
+
+	[Fact]
 	public void ASwipeSlidesAPageAndTheNextWaitsUntilTheSlideEnds()
 	{
 		Open("LevelMenu");

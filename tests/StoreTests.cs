@@ -80,7 +80,7 @@ public class StoreTests : GameTest
 		Send("PurchasePanel", "purchaseKnifeGun");
 		Assert.Equal(Constant.Guns.KnifeGun, Find("topCenter").GetComponent<PlayerControlScript>().gunType);
 		Assert.Equal(32, GameObject.FindGameObjectWithTag("FireGun").GetComponent<tk2dSprite>().spriteId);
-		Assert.Equal(15, store.SelectedGun.GetComponent<tk2dSprite>().spriteId);
+		Assert.Equal(15, Find("SelectedGun").GetComponent<tk2dSprite>().spriteId);
 		Assert.Null(Find("StoreScenePanel"));
 		Assert.False(Constant.isGamePaused);
 	}
@@ -193,6 +193,11 @@ public class StoreTests : GameTest
 			Send("HUD", "DialogPanelYesButtonAction");
 			WaitFor(() => pistol.counterBullet == 0);
 			Assert.Equal("5", Find("txtBullets").GetComponent<TextMesh>().text);
+			// The refill is consumed, so a second one can be bought.
+			Tap(Find("btnFire"));
+			GoogleIAB.markPaid("sca.brefill");
+			Send("HUD", "DialogPanelYesButtonAction");
+			WaitFor(() => pistol.counterBullet == 0);
 		}
 	}
 }

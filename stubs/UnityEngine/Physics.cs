@@ -10,12 +10,6 @@ namespace UnityEngine
 		Impulse
 	}
 
-	public enum ForceMode
-	{
-		Force,
-		Impulse
-	}
-
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
@@ -30,17 +24,6 @@ namespace UnityEngine
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
 			velocity = velocity + force * ((mode == ForceMode2D.Impulse ? 1f : Time.deltaTime) / mass);
-		}
-	}
-
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity;
-		public float mass = 1f;
-
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			velocity = velocity + force * ((mode == ForceMode.Impulse ? 1f : Time.deltaTime) / mass);
 		}
 	}
 
