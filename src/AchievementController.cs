@@ -102,8 +102,8 @@ public class AchievementController : MonoBehaviour {
 
         try{
         if(Social.localUser.authenticated){
-        // The int count is passed on as ReportProgress's double progress value, unchanged.
-        Social.ReportProgress(id, count, result =>
+        // count is a number of steps, not a percentage, so it goes to Play Games' own increment.
+        PlayGamesPlatform.Instance.IncrementAchievement(id, count, result =>
         {
             if(result){
                 Debug.Log("UnlockAchievement");

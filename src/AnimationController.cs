@@ -63,7 +63,7 @@ public class AnimationController : MonoBehaviour {
                     enemy.transform.FindChild("t1").gameObject.transform.GetComponent<Puppet2D_GlobalControl>().flip = true;
                     
                 }
-                enemy.transform.localRotation = Quaternion.Euler(enemy.transform.localRotation.x,enemy.transform.localRotation.y, -1* enemy.transform.localRotation.z);                              
+                enemy.transform.localRotation = Quaternion.Euler(enemy.transform.localRotation.eulerAngles.x,enemy.transform.localRotation.eulerAngles.y, -1* enemy.transform.localRotation.eulerAngles.z);                              
             }
             
             // The current x is read here, so the return leg is -400 from wherever the first leg
@@ -94,7 +94,7 @@ public class AnimationController : MonoBehaviour {
                     yield return new WaitForSeconds(0.1f);
                     enemy.transform.FindChild("t1").gameObject.transform.GetComponent<Puppet2D_GlobalControl>().flip = true;
                 }
-                enemy.transform.localRotation = Quaternion.Euler(enemy.transform.localRotation.x,enemy.transform.localRotation.y, -1* enemy.transform.localRotation.z);                              
+                enemy.transform.localRotation = Quaternion.Euler(enemy.transform.localRotation.eulerAngles.x,enemy.transform.localRotation.eulerAngles.y, -1* enemy.transform.localRotation.eulerAngles.z);                              
             }
         }
         

@@ -142,9 +142,7 @@ public class BossLiftAnimController : MonoBehaviour {
                     iTween.MoveBy (gameObjToMov, hash); 
                     break;
                 case AnimationType.ScaleTo:
-                    // ScaleTo maps to ScaleFrom: objects jump to the given scale and animate back
-                    // to their current scale.
-                    iTween.ScaleFrom(gameObjToMov, hash);
+                    iTween.ScaleTo(gameObjToMov, hash);
                     break;
                 default:
                     break;

@@ -142,7 +142,7 @@ public class Bullet : MonoBehaviour {
 	public void ignoreCollision(){
 		GameObject[] bullets=GameObject.FindGameObjectsWithTag("Bullet");
 		foreach(GameObject g in bullets){
-			Physics.IgnoreCollision(this.gameObject.collider, g.collider);
+			Physics2D.IgnoreCollision(this.gameObject.collider2D, g.collider2D);
 		}
 	}
 	

@@ -108,8 +108,9 @@ public class Civilian : MonoBehaviour {
 		}
 		iTween.ScaleTo(transform.gameObject, new Vector3(0.03f, 0.03f, 0f), 1f);
 		yield return new WaitForSeconds(1.5f);
-		// Runs even when no water fall was found.
-		waterFall.transform.position = new Vector3(transform.position.x, transform.position.y, 10);
+		if(waterFall!=null){
+			waterFall.transform.position = new Vector3(transform.position.x, transform.position.y, 10);
+		}
 		transform.gameObject.SetActive(false);
 	}
 

@@ -43,7 +43,8 @@ public class FireGangsterScript : MonoBehaviour {
 			gameObject.transform.FindChild("t1").GetComponent<tk2dSpriteAnimator>().Play();
 			// The delay lets the "t1" animation play before the strike lands.
 			yield return new WaitForSeconds(1.5f);
-			pausePanel.GetComponent<PauseScript>().launchStrike(TargetEnemy,gameObject);
+			if(GetComponent<Enemy>().isAlive && !Constant.isLevelCompleted)
+				pausePanel.GetComponent<PauseScript>().launchStrike(TargetEnemy,gameObject);
 		}
 	}
 }

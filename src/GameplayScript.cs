@@ -33,8 +33,8 @@ public class GameplayScript : MonoBehaviour {
 	public void updateEnemyCount()
 	{
 		int counter=0;
-		// AliveEnemyCount is written only inside the loop, so with no living enemies it keeps its
-		// old value.
+		Constant.AliveEnemyCount = 0;
+		hud.setZombieCount();
 		foreach (GameObject go in GameObject.FindGameObjectsWithTag("enemy")) {
 			if(go.GetComponent<Enemy>()!=null)
 			{

@@ -119,9 +119,10 @@ public class HeroTankAnimHandler : MonoBehaviour
 				{					
 						case AnimationType.MoveTo:
 							iTween.MoveTo(objToMove, animTweekData);
-							// Only MoveTo starts the return leg, after timeToMove + timeToWait,
-							// which then calls back into this method.
-							StartCoroutine(ObjectMoveBackAnimation());
+							// Only MoveTo starts the return leg, once for all objects, after
+							// timeToMove + timeToWait, which then calls back into this method.
+							if(objToMove == gameObjsToMov[0])
+								StartCoroutine(ObjectMoveBackAnimation());
 							break;
 							
 						case AnimationType.MoveBy:
@@ -131,7 +132,7 @@ public class HeroTankAnimHandler : MonoBehaviour
 						
 						case AnimationType.ScaleTo:
 							
-							iTween.ScaleFrom(objToMove, animTweekData); 
+							iTween.ScaleTo(objToMove, animTweekData); 
 							break;
 						};
 					}
@@ -146,14 +147,15 @@ public class HeroTankAnimHandler : MonoBehaviour
 	public void moveObjectToAnimate()
 	{
 		Hashtable animTweekData = new Hashtable();	
-		// The return leg moves only this object, and only on y, to the negated target height.
+		// The return leg moves the objects only on y, to the negated target height.
 		animTweekData.Add("y",-(screenHeight*movVector.y));
 		animTweekData.Add("time",timeToMove - 2f);
 		animTweekData.Add("delay",0);
 		animTweekData.Add("oncomplete", "OnAnimComplete");
 		animTweekData.Add("oncompletetarget", this.gameObject);
 		animTweekData.Add("easetype", easeType);
-		iTween.MoveTo(this.gameObject, animTweekData);	
+		foreach(GameObject objToMove in gameObjsToMov)
+			iTween.MoveTo(objToMove, animTweekData);	
 		StartCoroutine(BackToStartAnim());
 	}
 	

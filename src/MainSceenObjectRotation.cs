@@ -7,8 +7,7 @@ public class MainSceenObjectRotation : MonoBehaviour {
 	public float intensity = 0.5f;
 // Use this for initialization
 	void Start () {
-		// localRotation.z is a quaternion component, not an angle in degrees.
-		rotation = transform.localRotation.z;
+		rotation = transform.localRotation.eulerAngles.z;
 	
 	}
 	
@@ -17,6 +16,6 @@ public class MainSceenObjectRotation : MonoBehaviour {
 
 		// Spins without limit; the angle in degrees keeps growing with time.
 		rotation=rotation + offset *intensity*Time.deltaTime;
-		transform.localRotation=Quaternion.Euler(new Vector3(transform.localRotation.x,transform.localRotation.y,rotation));
+		transform.localRotation=Quaternion.Euler(new Vector3(transform.localRotation.eulerAngles.x,transform.localRotation.eulerAngles.y,rotation));
 	}
 }

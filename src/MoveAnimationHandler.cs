@@ -133,9 +133,7 @@ public class MoveAnimationHandler : MonoBehaviour {
 										iTween.MoveBy (gameObjToMov, tweenParams);	
 										break;
 								case AnimationType.ScaleTo:
-										// ScaleTo actually calls ScaleFrom: objects grow from the
-										// given values back to their own scale.
-										iTween.ScaleFrom (gameObjToMov, tweenParams);	
+										iTween.ScaleTo (gameObjToMov, tweenParams);	
 										break;	
 								default:
 										break;

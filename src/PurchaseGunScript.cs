@@ -154,6 +154,7 @@ public class PurchaseGunScript : MonoBehaviour
         if (PreferenceManager.GetGameGold() >= 10)
         {
             PreferenceManager.addGameGold(-10);
+            totalCash = totalCash - 10;
             PreferenceManager.setFuelValue(1.0f);
             FuelManager.FillFuel();
             PurchaseEnergyDialog.SetActive(false);
@@ -289,7 +290,7 @@ public class PurchaseGunScript : MonoBehaviour
                 {
                 		PlayerScript.gunType = Constant.Guns.ShotGun;
                         GameObject.Find("HUD").GetComponent<HUDScript>().updateRefillBulletsData(Constant.Guns.ShotGun);
-			SelectedGun.GetComponent<tk2dSprite>().SetSprite(3);
+			SelectedGun.GetComponent<tk2dSprite>().SetSprite(10);
                         GameObject.FindGameObjectWithTag("FireGun").GetComponent<tk2dSprite>().SetSprite(31);
                         Constant.isGamePaused = false;
                         HidePanels();

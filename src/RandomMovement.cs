@@ -63,7 +63,7 @@ public class RandomMovement : MonoBehaviour
 				currentPathPercentage = 0.0f;
 			}
 			else {
-				// Sent again on every later frame, because isOnPath stays true after the end.
+				isOnPath = false;
 				gameObject.SendMessage ("AnimationEnded");
 			}
 		}

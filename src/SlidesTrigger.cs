@@ -15,9 +15,7 @@ public class SlidesTrigger : MonoBehaviour {
 	}
 
 	void OnCollisionEnter2D( Collision2D colObj) {
-		// The && binds before ||, so isPressed guards only the enemy tag; other tags can press it
-		// again.
-		if(!isPressed && colObj.gameObject.tag == "enemy" || colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag == "Head" || colObj.gameObject.tag == "Spikes" || colObj.gameObject.tag == "Hero" || colObj.gameObject.tag == "HangObject"){
+		if(!isPressed && (colObj.gameObject.tag == "enemy" || colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag == "Head" || colObj.gameObject.tag == "Spikes" || colObj.gameObject.tag == "Hero" || colObj.gameObject.tag == "HangObject")){
 			isPressed = true;
 			// Moves inward by 1 unit over 0.5 s, opposite to its facing.
 			if(gameObject.transform.localScale.x > 0)

@@ -66,17 +66,6 @@ public class iTween : MonoBehaviour
 		ScaleTo(target, Hash("scale", scale, "time", time));
 	}
 
-	// Jumps to the given scale now and tweens back to the scale the object had.
-	public static void ScaleFrom(GameObject target, Hashtable args)
-	{
-		iTween tween = launch(target, Kind.scale, args);
-		Vector3 original = target.transform.localScale;
-		target.transform.localScale = axes(args, "scale", original);
-		tween.toX = original.x;
-		tween.toY = original.y;
-		tween.toZ = original.z;
-	}
-
 	public static void ShakeRotation(GameObject target, Vector3 amount, float time)
 	{
 		launch(target, Kind.shake, Hash("time", time)).amount = amount;

@@ -98,6 +98,9 @@ public class CombatTests : PlayTest
 		Assert.True(wall.audio.isPlaying);
 		Assert.Contains(Find("BulletRicochet").transform.Cast<Transform>(), t => t.audio.isPlaying);
 		Assert.Equal(100f, Find("Particles").transform.position.y);
+		GameObject other = Fire();
+		other.GetComponent<Bullet>().ignoreCollision();
+		Assert.False(Hit(other, bullet));
 		Hit(bullet, wall);
 		Step();
 		Assert.True(Gone(bullet));
@@ -181,6 +184,10 @@ public class CombatTests : PlayTest
 		Constant.totalKilledEnemiesCount = 9;	// kills of earlier levels
 		Hit(Fire(), second.gameObject);
 		Assert.Equal(AchievementController.A_KILLED10ENERMY, PlayGamesPlatform.Instance.unlocked.Last());
+		// An incremental one takes steps, not a percentage.
+		AchievementController.UnlockIncrementalAchievement("steps", 3);
+		Assert.Equal(3, PlayGamesPlatform.Instance.stepsOf("steps"));
+		Assert.DoesNotContain("steps", PlayGamesPlatform.Instance.unlocked);
 	}
 
 	[Fact]

@@ -78,6 +78,8 @@ public class DecorTests : GameTest
 		ParallaxHandler parallax = sky.AddComponent<ParallaxHandler>();
 		MainSceenObjectRotation wheel = Scenes.Make("wheel").AddComponent<MainSceenObjectRotation>();
 		wheel.intensity = 2;
+		MainSceenObjectRotation tilted = Scenes.Make("tilted").AddComponent<MainSceenObjectRotation>();
+		tilted.transform.localRotation = Quaternion.Euler(20, 0, 30);
 		Transform pulse = Scenes.Make("pulse").AddComponent<ScaleUpDownAnimationDone>().transform;
 		SineWave boat = Scenes.Make("boat").AddComponent<SineWave>();
 		boat.destination = Scenes.Make("dock", null, 0, -10);
@@ -95,6 +97,7 @@ public class DecorTests : GameTest
 		}
 		Assert.Equal(0.25f, material.textureOffset.x, 0.05f);
 		Assert.Equal(25, wheel.transform.eulerAngles.z, 0.5f);
+		Assert.True(Vector3.Distance(new Vector3(20, 0, 36.25f), tilted.transform.eulerAngles) < 0.5f);
 		Assert.True(low == 0.9f && high == 1.1f);
 		Assert.True(bobLow < -0.25f && bobHigh > 0.25f);
 		Assert.Equal(125, climber.position.y, 0.1f);
@@ -151,13 +154,9 @@ public class DecorTests : GameTest
 		screen.down = Scenes.Make("down", null, 0, -300).transform;
 		screen.left = Scenes.Make("left", null, -500, 0).transform;
 		screen.right = Scenes.Make("right", null, 500, 0).transform;
-		MoveAnimationHandler mover = Scenes.Make("mover").AddComponent<MoveAnimationHandler>();
-		mover.gameObjsToMov = new GameObject[0];
-		mover.animType = MoveAnimationHandler.AnimationType.MoveTo;
+		MoveAnimationHandler mover = MotionKit.Mover(MoveAnimationHandler.AnimationType.MoveTo, new Vector3(0.1f, 0.5f, 0), 3);
 		mover.considerX = MoveAnimationHandler.ConsiderX.Yes;
 		mover.considerY = MoveAnimationHandler.ConsiderY.Yes;
-		mover.movVector = new Vector3(0.1f, 0.5f, 0);
-		mover.totalTime = 3;
 		Run(1.2f);
 		Assert.Equal(1.2f, screen.transform.localScale.x, 0.001f);
 		Assert.Equal(new Vector3(100, 300, 0), mover.transform.position);

@@ -39,15 +39,21 @@ public class HazardTests : PlayTest
 	public void AWaterfallSwallowsACivilian()
 	{
 		OpenLevel(1);
+		// This one starts before the level has a water fall to show.
+		Civilian early = Civilian("early", 100);
+		Step();
 		GameObject splash = Scenes.Make("splash", null, 0, 0, "waterFall");
 		splash.AddComponent<AudioSource>();
 		Civilian civilian = Civilian("civilian", 0);
 		Step();
-		Hit(civilian.gameObject, Body("water", "WaterFall", 0, -200));
+		GameObject water = Body("water", "WaterFall", 0, -200);
+		Hit(civilian.gameObject, water);
+		Hit(early.gameObject, water);
 		Run(1.4f);
 		Assert.True(civilian.gameObject.activeSelf);
 		Run(0.2f);
-		Assert.False(civilian.gameObject.activeSelf);
+		Assert.False(civilian.gameObject.activeSelf || early.gameObject.activeSelf);
+		Assert.Empty(Host.errors);
 		Assert.True(splash.audio.isPlaying);
 		Assert.False(Shown("LevelFailPanel"));
 	}

@@ -21,9 +21,11 @@ public class MechanicsTests : GameTest
 	public void GangsterCountsDownThenAPooledMissileSteersAtTheTarget()
 	{
 		TextMesh text = null;
-		MotionKit.Level(enemies => text = Gangster(enemies, "Gangster", 3));
+		MotionKit.Level(enemies => { text = Gangster(enemies, "Gangster", 3); Gangster(enemies, "Quick", 1); });
 		Run(1.05f);
 		Assert.Equal("2", text.text);
+		// Shot while it takes aim: its strike never comes.
+		Host.Contact(Find("Quick"), MotionKit.Body("Bullet"), Vector2.zero);
 		Run(2);
 		Assert.Equal("0", text.text);
 		Assert.True(Find("Gangster").transform.FindChild("t1").GetComponent<tk2dSpriteAnimator>().Playing);

@@ -37,6 +37,16 @@ public static class MotionKit
 		return go;
 	}
 
+	public static MoveAnimationHandler Mover(MoveAnimationHandler.AnimationType type, Vector3 movVector, float totalTime)
+	{
+		MoveAnimationHandler mover = Scenes.Make("mover").AddComponent<MoveAnimationHandler>();
+		mover.gameObjsToMov = new GameObject[0];
+		mover.animType = type;
+		mover.movVector = movVector;
+		mover.totalTime = totalTime;
+		return mover;
+	}
+
 	public static float X(string name) { return GameObject.Find(name).transform.position.x; }
 }
 
@@ -118,8 +128,7 @@ public class MotionTests : GameTest
 		Assert.Equal(650, MotionKit.X("Enemy1"), 1f);
 	}
 
-	[Fact]
-	public void BossRidesTheLiftThenWalksOffAndFailsTheLevel()
+	static BossLiftAnimController BossOnLift(BossLiftAnimController.AnimationType type, float moveY)
 	{
 		BossLiftAnimController lift = null;
 		MotionKit.Level(enemies =>
@@ -132,13 +141,19 @@ public class MotionTests : GameTest
 			lift = boss.AddComponent<BossLiftAnimController>();
 			lift.enemy = boss;
 			lift.gameObjsToMov = new[] { boss };
-			lift.animType = BossLiftAnimController.AnimationType.MoveTo;
+			lift.animType = type;
 			lift.considerY = BossLiftAnimController.ConsiderY.Yes;
-			lift.movVector = new Vector3(0, 0.25f, 0);
+			lift.movVector = new Vector3(0, moveY, 0);
 			lift.timeToMove = 1;
 			lift.time = 1;
 		});
-		Transform boss = lift.transform;
+		return lift;
+	}
+
+	[Fact]
+	public void BossRidesTheLiftThenWalksOffAndFailsTheLevel()
+	{
+		Transform boss = BossOnLift(BossLiftAnimController.AnimationType.MoveTo, 0.25f).transform;
 		Assert.True(boss.FindChild("dummy").gameObject.activeSelf && !boss.FindChild("Global_CTRL").gameObject.activeSelf);
 		Run(1.2f);
 		Assert.Equal(120, boss.position.y, 1f);
@@ -157,12 +172,9 @@ public class MotionTests : GameTest
 	{
 		GameObject a = Scenes.Make("a"), b = Scenes.Make("b", null, 0, 50);
 		MoveEndReceiver receiver = Scenes.Make("receiver").AddComponent<MoveEndReceiver>();
-		MoveAnimationHandler mover = Scenes.Make("mover").AddComponent<MoveAnimationHandler>();
+		MoveAnimationHandler mover = MotionKit.Mover(MoveAnimationHandler.AnimationType.MoveBy, new Vector3(0.1f, 0, 0), 3);
 		mover.gameObjsToMov = new[] { a, b };
-		mover.animType = MoveAnimationHandler.AnimationType.MoveBy;
 		mover.considerX = MoveAnimationHandler.ConsiderX.Yes;
-		mover.movVector = new Vector3(0.1f, 0, 0);
-		mover.totalTime = 3;
 		mover.movEndGameObj = receiver.gameObject;
 		mover.movEndFunction = "Arrived";
 		Run(0.9f);
@@ -176,22 +188,57 @@ public class MotionTests : GameTest
 		Assert.Equal(160, a.transform.position.x, 1f);
 	}
 
-	[Fact]
-	public void TankRisesComesDownAndRisesAgain()
+	static HeroTankAnimHandler Tank(HeroTankAnimHandler.AnimationType type, params GameObject[] objects)
 	{
 		HeroTankAnimHandler tank = Scenes.Make("tank").AddComponent<HeroTankAnimHandler>();
-		tank.gameObjsToMov = new GameObject[0];
-		tank.animType = HeroTankAnimHandler.AnimationType.MoveTo;
+		tank.gameObjsToMov = objects;
+		tank.animType = type;
 		tank.considerY = HeroTankAnimHandler.ConsiderY.Yes;
 		tank.movVector = new Vector3(0, 0.25f, 0);
 		tank.totalTime = 5;
 		tank.timeToWait = 1;
+		return tank;
+	}
+
+	[Fact]
+	public void TankRisesComesDownAndRisesAgain()
+	{
+		HeroTankAnimHandler tank = Tank(HeroTankAnimHandler.AnimationType.MoveTo);
 		Run(3.2f);
 		Assert.Equal(120, tank.transform.position.y, 1f);
 		Run(2);
 		Assert.Equal(-120, tank.transform.position.y, 1f);
 		Run(6);
 		Assert.Equal(120, tank.transform.position.y, 1f);
+	}
+
+	[Fact]
+	public void TankHandlerTakesEveryListedObjectUpAndBackRoundAfterRound()
+	{
+		GameObject a = Scenes.Make("a"), b = Scenes.Make("b", null, 50, 0);
+		HeroTankAnimHandler tank = Tank(HeroTankAnimHandler.AnimationType.MoveTo, a, b);
+		Run(3.2f);
+		Assert.True(a.transform.position.y > 119 && b.transform.position.y > 119);
+		Run(2);
+		Assert.True(a.transform.position.y < -119 && b.transform.position.y < -119);
+		Assert.Equal(0, tank.transform.position.y);
+		// Rounds start every 8 s; the fifth still rises.
+		Run(30);
+		Assert.True(a.transform.position.y > 119 && b.transform.position.y > 119);
+	}
+
+	[Fact]
+	public void ScaleToAnimationsEndAtTheGivenScale()
+	{
+		Transform boss = BossOnLift(BossLiftAnimController.AnimationType.ScaleTo, 0.005f).transform;
+		GameObject grown = Scenes.Make("grown");
+		Tank(HeroTankAnimHandler.AnimationType.ScaleTo, grown).movVector = new Vector3(0, 0.005f, 0);
+		MoveAnimationHandler mover = MotionKit.Mover(MoveAnimationHandler.AnimationType.ScaleTo, new Vector3(0, 0.005f, 0), 3);
+		mover.considerY = MoveAnimationHandler.ConsiderY.Yes;
+		Run(3.5f);
+		Assert.Equal(2.4f, grown.transform.localScale.y, 0.01f);
+		Assert.Equal(2.4f, mover.transform.localScale.y, 0.01f);
+		Assert.Equal(2.4f, boss.localScale.y, 0.01f);
 	}
 
 	[Fact]

@@ -26,6 +26,7 @@ namespace GooglePlayGames
 		static PlayGamesPlatform sInstance = new PlayGamesPlatform();
 
 		readonly List<string> unlockedIds = new List<string>();
+		readonly Dictionary<string, int> stepsById = new Dictionary<string, int>();
 		bool signedIn;
 
 		PlayGamesPlatform() { }
@@ -56,6 +57,19 @@ namespace GooglePlayGames
 		{
 			if (signedIn && !unlockedIds.Contains(achievementID)) unlockedIds.Add(achievementID);
 			if (callback != null) callback(signedIn);
+		}
+
+		// Steps of an incremental achievement add up while signed in.
+		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
+		{
+			if (signedIn) stepsById[achievementID] = stepsOf(achievementID) + steps;
+			if (callback != null) callback(signedIn);
+		}
+
+		public int stepsOf(string achievementID)
+		{
+			int steps;
+			return stepsById.TryGetValue(achievementID, out steps) ? steps : 0;
 		}
 
 		public void LoadAchievements(Action<IAchievement[]> callback)

@@ -101,9 +101,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// No 3D contacts are ever reported here, so there is nothing to ignore.
-		public static void IgnoreCollision(Collider a, Collider b) { }
-
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
 
 		// The nearest enabled box whose x and y hold the ray's origin.
