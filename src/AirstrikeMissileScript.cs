@@ -47,16 +47,16 @@ public class AirstrikeMissileScript : MonoBehaviour
     /// Call this right after spawning from the pool. StopAllCoroutines clears a steering loop left
     /// over from this missile's previous use.
     /// </summary>
-    public void launchMissile(GameObject targetVector, bool isDummy)
+    public void launchMissile(GameObject target, bool isDummy)
     {   
-        TargetEnemy = targetVector;
+        TargetEnemy = target;
         isDummyMissile = isDummy;
         if(gameObject != null)
         {
             gameObject.audio.Play();        
         }
         
-        // targetVector must not be null, or reading its position here throws.
+        // target must not be null, or reading its position here throws.
         maxDistance = Vector3.Distance(gameObject.transform.position,TargetEnemy.transform.position);
         isLaunched = true;
         

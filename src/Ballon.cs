@@ -38,7 +38,7 @@ public class Ballon : MonoBehaviour {
             {
                 if(transform.GetChild(0).gameObject.GetComponent<Enemy>() != null)
                 {
-                    GameObject parentObj = transform.GetChild(0).gameObject;
+                    GameObject carriedObj = transform.GetChild(0).gameObject;
                     // The order matters: turn physics and the ragdoll on, detach the child, then
                     // destroy the balloon's parent. Detaching first keeps the child alive through
                     // that Destroy.
@@ -48,7 +48,7 @@ public class Ballon : MonoBehaviour {
                     
                     // Removes the iTween on the released object so it no longer drives its
                     // position.
-                    Destroy(parentObj.GetComponent<iTween>());
+                    Destroy(carriedObj.GetComponent<iTween>());
                     Destroy(transform.parent.gameObject);
                     
                     // Popping an enemy's balloon in level 2 completes that tutorial once and hides
@@ -64,16 +64,16 @@ public class Ballon : MonoBehaviour {
                     
                 }else if(transform.GetChild(0).gameObject.GetComponent<Civilian>() != null){
                     
-                    GameObject parentObj = transform.GetChild(0).gameObject;
+                    GameObject carriedObj = transform.GetChild(0).gameObject;
                     
                     transform.GetChild(0).parent = null;
                     
-                    Destroy(parentObj.GetComponent<iTween>());
+                    Destroy(carriedObj.GetComponent<iTween>());
                     // The civilian gets a fixed scale, its collider back and a new Rigidbody2D, so
                     // it falls on its own.
-                    parentObj.transform.localScale = new Vector3(0.035f, 0.035f, 1);
-                    parentObj.collider2D.enabled = true;
-                    parentObj.AddComponent<Rigidbody2D>();
+                    carriedObj.transform.localScale = new Vector3(0.035f, 0.035f, 1);
+                    carriedObj.collider2D.enabled = true;
+                    carriedObj.AddComponent<Rigidbody2D>();
                     Destroy(transform.parent.gameObject);
                     
                 }else if(transform.GetChild(0).gameObject.GetComponent<PhysicsBody>() != null)

@@ -27,9 +27,9 @@ public class BaloonGun : MonoBehaviour {
 		
 		// Aim runs from this transform to its first child, normalized so bulletSpeed alone sets
 		// the impulse.
-		Vector3 p = gameObject.transform.GetChild(0).position;
-		Vector3 p1 = (p - transform.position).normalized;
-		Vector2 direction2D = new Vector2(p1.x, p1.y);
+		Vector3 aimPoint = gameObject.transform.GetChild(0).position;
+		Vector3 aim = (aimPoint - transform.position).normalized;
+		Vector2 direction2D = new Vector2(aim.x, aim.y);
 		// With maxBullets 3, shots are allowed while counterBullet is 0, 1 or 2.
 		if(maxBullets > counterBullet) {
 			counterBullet ++;

@@ -221,30 +221,30 @@ public class GameplayScript : MonoBehaviour {
 	
 	public void changeGraphics()
 	{
-		GameObject[] objectsInGrid8 = GameObject.FindGameObjectsWithTag("ConcreteWall");
-		GameObject[] objectsInGrid10 = GameObject.FindGameObjectsWithTag("ReflectingWall");
+		GameObject[] concreteWalls = GameObject.FindGameObjectsWithTag("ConcreteWall");
+		GameObject[] reflectingWalls = GameObject.FindGameObjectsWithTag("ReflectingWall");
 		GameObject[] woodenMovePiece = GameObject.FindGameObjectsWithTag("WoodenMovePieces");
 		GameObject[] buttonWallDoor = GameObject.FindGameObjectsWithTag("ButtonWallDoor");
 		
-		foreach(GameObject _oldObject in objectsInGrid8){
-			tk2dSprite spritesId = _oldObject.GetComponent<tk2dSprite>();
-			if(spritesId)
-				spritesId.spriteId = Constant.ClassSpriteID.getConcreteBlockId();
+		foreach(GameObject wall in concreteWalls){
+			tk2dSprite sprite = wall.GetComponent<tk2dSprite>();
+			if(sprite)
+				sprite.spriteId = Constant.ClassSpriteID.getConcreteBlockId();
 		}
-		foreach(GameObject _oldObject in objectsInGrid10){
+		foreach(GameObject wall in reflectingWalls){
 			// StreetLight carries the ReflectingWall tag but keeps its own sprite.
-			if(!_oldObject.name.Equals("StreetLight"))
+			if(!wall.name.Equals("StreetLight"))
 			{
-				tk2dSprite spritesId = _oldObject.GetComponent<tk2dSprite>();
-				if(spritesId)
-					spritesId.spriteId = Constant.ClassSpriteID.getReflectiveBlockId();
+				tk2dSprite sprite = wall.GetComponent<tk2dSprite>();
+				if(sprite)
+					sprite.spriteId = Constant.ClassSpriteID.getReflectiveBlockId();
 			}
 		}
 		
 		foreach(GameObject _buttonWallDoor in buttonWallDoor){
-			tk2dSprite spritesId = _buttonWallDoor.GetComponent<tk2dSprite>();
-			if(spritesId)
-				spritesId.spriteId = _buttonWallDoor.name.Contains("left")?Constant.ClassSpriteID.getLeftDoorIds():Constant.ClassSpriteID.getRightDoorIds();
+			tk2dSprite sprite = _buttonWallDoor.GetComponent<tk2dSprite>();
+			if(sprite)
+				sprite.spriteId = _buttonWallDoor.name.Contains("left")?Constant.ClassSpriteID.getLeftDoorIds():Constant.ClassSpriteID.getRightDoorIds();
 		}
 	}
 	

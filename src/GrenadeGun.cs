@@ -28,20 +28,20 @@ public class GrenadeGun : MonoBehaviour {
 			Constant.isBulletsRefilled = false;
 			Vector3 muzzlepos = gameObject.transform.FindChild("FirePosition").position;
 			// Child 0 sets both spawn point and aim direction relative to the gun centre.
-			Vector3 dir = gameObject.transform.GetChild(0).position;
-			Bullet middleBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,dir ,transform.rotation);
-			Bullet upperBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,dir ,transform.rotation);
-			Bullet lowerBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,dir ,transform.rotation);
+			Vector3 aimPoint = gameObject.transform.GetChild(0).position;
+			Bullet middleBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,aimPoint ,transform.rotation);
+			Bullet upperBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,aimPoint ,transform.rotation);
+			Bullet lowerBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,aimPoint ,transform.rotation);
 			middleBullet.resetBullet();
 			upperBullet.resetBullet();
 			lowerBullet.resetBullet();
 
-			Vector3 fire = (dir -transform.position).normalized;
-			Vector3 middleDirection = new Vector3(fire.x, fire.y, 0f);
+			Vector3 aim = (aimPoint -transform.position).normalized;
+			Vector3 middleDirection = new Vector3(aim.x, aim.y, 0f);
 			// The 0.4 y offsets fan the outer shots; they are not re-normalised, so they get
 			// slightly more force.
-			Vector3 upperDirection = new Vector3(fire.x, fire.y + 0.4f, 0f);
-			Vector3 lowerDirection = new Vector3(fire.x, fire.y - 0.4f, 0f);
+			Vector3 upperDirection = new Vector3(aim.x, aim.y + 0.4f, 0f);
+			Vector3 lowerDirection = new Vector3(aim.x, aim.y - 0.4f, 0f);
 
 			middleBullet.gameObject.rigidbody2D.AddForce(middleDirection * bulletSpeed, ForceMode2D.Impulse);
 			upperBullet.gameObject.rigidbody2D.AddForce(upperDirection * bulletSpeed, ForceMode2D.Impulse);

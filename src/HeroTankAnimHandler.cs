@@ -33,7 +33,7 @@ public class HeroTankAnimHandler : MonoBehaviour
 	private float screenWidth;
 	private float screenHeight;
 	
-	private int i;
+	private int roundCount;
 	
 	void Start()
 	{
@@ -70,7 +70,7 @@ public class HeroTankAnimHandler : MonoBehaviour
 	public void StartMoveAnimation()
 	{
 		// for 10 looping
-		if(i < 10)
+		if(roundCount < 10)
 		{
 			screenWidth = ScreenResolutionHandler.screenWorldWidth;
 			screenHeight = ScreenResolutionHandler.screenWorldHeight;
@@ -162,7 +162,7 @@ public class HeroTankAnimHandler : MonoBehaviour
 	IEnumerator BackToStartAnim ()
 	{
 		yield return new WaitForSeconds (timeToMove + timeToWait);
-		i ++;
+		roundCount ++;
 		StartMoveAnimation ();
 	}
 	

@@ -24,9 +24,9 @@ public class KnifeGun : MonoBehaviour {
 	public void FireBullet() {
 
 		// Aim comes from child 0 relative to the gun centre.
-		Vector3 side = gameObject.transform.GetChild(0).position;
-		Vector3 siteDir1 = (side - transform.position).normalized;
-		Vector2 Sideway = new Vector2(siteDir1.x,siteDir1.y);
+		Vector3 aimPoint = gameObject.transform.GetChild(0).position;
+		Vector3 aim = (aimPoint - transform.position).normalized;
+		Vector2 direction2D = new Vector2(aim.x,aim.y);
 
 		if(maxShots > shotCounter)
 		{
@@ -36,7 +36,7 @@ public class KnifeGun : MonoBehaviour {
 			// Pooled knives may keep an old rotation, so it is set again here.
 			currentBullet.transform.rotation = gameObject.transform.rotation;
 			currentBullet.speed = knifeSpeed;
-			currentBullet.gameObject.rigidbody2D.AddForce(Sideway * knifeSpeed, ForceMode2D.Impulse);
+			currentBullet.gameObject.rigidbody2D.AddForce(direction2D * knifeSpeed, ForceMode2D.Impulse);
 
 			// The throw sound follows the music setting.
 			if(Constant.isMusicEnabled){

@@ -333,9 +333,9 @@ public class LevelLoad : MonoBehaviour {
 	/// Finishes a slide: unlocks swipes, puts the page at Pos10 and re-enables both arrow
 	/// colliders.
 	/// </summary>
-	void DoneAnimation(GameObject In){
+	void DoneAnimation(GameObject page){
 		isAnimationComplete = true;
-		In.transform.position = Pos10;
+		page.transform.position = Pos10;
 		backButton.transform.collider.enabled = true;
 		nextButton.transform.collider.enabled = true;
 	}

@@ -194,15 +194,15 @@ public class MoveAnimationHandler : MonoBehaviour {
 		// Starts the wobble 3 seconds before the main move ends; timeToMove under 3 gives a
 		// negative wait.
 		yield return new WaitForSeconds (timeToMove - 3);
-		// i is a field, so after the first run the wobble loop does not repeat.
-		while (i<3) {
-			i++;
+		// wobbleCount is a field, so after the first run the wobble loop does not repeat.
+		while (wobbleCount<3) {
+			wobbleCount++;
 			yield return new WaitForSeconds (1);
 			MoveObjectAnim((totalTime - timeToMove),0.3f);
 			yield return new WaitForSeconds (1);
 			MoveObjectAnim((totalTime - timeToMove),-0.3f);
 		}
-		if (i >= 3) {
+		if (wobbleCount >= 3) {
 			MoveObjectAnim(3f,-0.4f);
 		}
 
@@ -212,7 +212,7 @@ public class MoveAnimationHandler : MonoBehaviour {
 		yield return new WaitForSeconds (30f);
 		isObjectDead = true;
 	}
-	int i=0;
+	int wobbleCount=0;
 	public void OnAnimComplete(){
 		
 		if (movEndGameObj != null && movEndFunction != null && movEndFunction != string.Empty){

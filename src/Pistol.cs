@@ -22,9 +22,9 @@ public class Pistol : MonoBehaviour {
 
 	public void FireBullet() {
 		// Direction comes from the 1smoke child relative to the gun centre.
-		Vector3 side = gameObject.transform.FindChild("1smoke").transform.position;
-		Vector3 siteDir1 = (side -transform.position).normalized;
-		Vector2 Sideway = new Vector2(siteDir1.x,siteDir1.y);
+		Vector3 aimPoint = gameObject.transform.FindChild("1smoke").transform.position;
+		Vector3 aim = (aimPoint -transform.position).normalized;
+		Vector2 direction2D = new Vector2(aim.x,aim.y);
 
 		if(maxBullets > counterBullet)
 		{
@@ -35,7 +35,7 @@ public class Pistol : MonoBehaviour {
 			Bullet currentBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,muzzlepos ,transform.rotation);
 			// Pooled bullets are reset before force is applied so old state does not carry over.
 			currentBullet.resetBullet();
-			currentBullet.gameObject.rigidbody2D.AddForce(Sideway * ForceApplied, ForceMode2D.Impulse);
+			currentBullet.gameObject.rigidbody2D.AddForce(direction2D * ForceApplied, ForceMode2D.Impulse);
 			// Sub guns fire only when active and share this shot's ammo count.
 			fireSubGun(top1);
 			fireSubGun(top2);
