@@ -28,7 +28,7 @@ public class AirstrikeScript : MonoBehaviour {
         Debug.Log("Air strike launched");
         // gangster needs a child named FirePosition. Otherwise FindChild returns null and this
         // line throws.
-        Vector3 spawnPos = gangster.transform.FindChild("FirePosition").transform.position;
+        Vector3 spawnPos = gangster.transform.FindChild("FirePosition").position;
         AirstrikeMissileScript missile = ObjectPool.Spawn(MissilePrefab, spawnPos);
         // false marks a real missile, which steers without the dummy blast.
         missile.launchMissile(enemy, false);

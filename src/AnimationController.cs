@@ -142,7 +142,7 @@ public class AnimationController : MonoBehaviour {
             }
             // Halts the current move. animRoutine keeps looping, but its isGreenStickManDead
             // checks block any new moves.
-            iTween.Stop(gameObject.transform.gameObject);
+            iTween.Stop(gameObject);
             
             StartCoroutine(killEnemy());      
         }

@@ -47,8 +47,8 @@ public class Bullet : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Expects the PlayerControlScript on the second child of the Hero-tagged object.
-		PlayerScript = GameObject.FindGameObjectWithTag("Hero").gameObject.transform.GetChild(1).gameObject.GetComponent<PlayerControlScript>();
-		particles=GameObject.FindGameObjectWithTag("Particles").gameObject;
+		PlayerScript = GameObject.FindGameObjectWithTag("Hero").transform.GetChild(1).gameObject.GetComponent<PlayerControlScript>();
+		particles=GameObject.FindGameObjectWithTag("Particles");
 
 		GameObject bulletAudioGO=GameObject.Find("BulletRicochet");
 		// Expects at least three child audio sources under the BulletRicochet object.

@@ -223,7 +223,6 @@ public class GameplayScript : MonoBehaviour {
 	{
 		GameObject[] concreteWalls = GameObject.FindGameObjectsWithTag("ConcreteWall");
 		GameObject[] reflectingWalls = GameObject.FindGameObjectsWithTag("ReflectingWall");
-		GameObject[] woodenMovePiece = GameObject.FindGameObjectsWithTag("WoodenMovePieces");
 		GameObject[] buttonWallDoor = GameObject.FindGameObjectsWithTag("ButtonWallDoor");
 		
 		foreach(GameObject wall in concreteWalls){

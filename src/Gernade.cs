@@ -41,7 +41,6 @@ public class Gernade : MonoBehaviour {
 				// Physics is removed at once so the grenade cannot trigger again before it sticks.
 				if(!isHit){
 					isHit = true;
-					isHit = true;
 					Destroy(rigidbody2D);
 					collider2D.enabled = false;
 					StartCoroutine(bulletHit());

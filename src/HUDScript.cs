@@ -118,8 +118,8 @@ public class HUDScript : MonoBehaviour
 		
 		// PlayerScript must be found before txtBullets is set and before setGunSprite, since both
 		// read PlayerScript.gunType.
-		GPScript  = GameObject.FindGameObjectWithTag("GameRoot").gameObject.GetComponent<GameplayScript>();
-		PlayerScript = GameObject.FindGameObjectWithTag("PlayerScript").gameObject.GetComponent<PlayerControlScript>();
+		GPScript  = GameObject.FindGameObjectWithTag("GameRoot").GetComponent<GameplayScript>();
+		PlayerScript = GameObject.FindGameObjectWithTag("PlayerScript").GetComponent<PlayerControlScript>();
 		txtBullets.text = "x" + GetBulletsForGunType(PlayerScript.gunType);
 		updateHudText();
 		
@@ -215,7 +215,6 @@ public class HUDScript : MonoBehaviour
 	private void setGunSprite()
 	{
 		var currentGun =GameObject.Find("SelectedGun");
-		var bullet =GameObject.Find("txtBullets");
 		
 		switch(PlayerScript.gunType)
 		{
@@ -622,7 +621,6 @@ public void DialogPurchaseNoBtnAction()
 			bulletsRefillButton.audio.Play();
 			bulletsRefillButton.SetActive(false);
 		}
-		int value =0;
 		Constant.enableBulletAnimation =false;
 		Constant.isBulletsRefilled = true;
 		

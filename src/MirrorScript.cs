@@ -34,7 +34,7 @@ public class MirrorScript : MonoBehaviour {
 	/// 1.7 s later.
 	/// </summary>
 	void disableGO(){
-		particles.gameObject.SetActive (true);
+		particles.SetActive (true);
 		particles.particleEmitter.Emit ();
 		Glass.SetActive(false);
 
@@ -42,6 +42,6 @@ public class MirrorScript : MonoBehaviour {
 	}
 	void disableGlass(){
 		particles.particleEmitter.emit=false;
-		particles.gameObject.SetActive(false);
+		particles.SetActive(false);
 	}
 }

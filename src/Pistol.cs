@@ -22,7 +22,7 @@ public class Pistol : MonoBehaviour {
 
 	public void FireBullet() {
 		// Direction comes from the 1smoke child relative to the gun centre.
-		Vector3 aimPoint = gameObject.transform.FindChild("1smoke").transform.position;
+		Vector3 aimPoint = gameObject.transform.FindChild("1smoke").position;
 		Vector3 aim = (aimPoint -transform.position).normalized;
 		Vector2 direction2D = new Vector2(aim.x,aim.y);
 
@@ -31,7 +31,7 @@ public class Pistol : MonoBehaviour {
             counterBullet++;
             Constant.isBulletsRefilled = false;
             Vector3 muzzlepos = gameObject.transform.FindChild("FirePosition").position;
-			Debug.Log("transform object name"+gameObject.transform.gameObject.name);
+			Debug.Log("transform object name"+gameObject.name);
 			Bullet currentBullet = ObjectPool.Spawn<Bullet>(BulletPrefab,muzzlepos ,transform.rotation);
 			// Pooled bullets are reset before force is applied so old state does not carry over.
 			currentBullet.resetBullet();

@@ -50,9 +50,9 @@ public class PurchaseGunScript : MonoBehaviour
     public GameObject SelectedGun;
     private void Start()
     {
-        // Throws if no object carries the "PlayerScript" tag, because .gameObject is read on the
-        // lookup result.
-        PlayerScript = GameObject.FindGameObjectWithTag("PlayerScript").gameObject.GetComponent<PlayerControlScript>();
+        // Throws if no object carries the "PlayerScript" tag, because GetComponent is called on
+        // the lookup result.
+        PlayerScript = GameObject.FindGameObjectWithTag("PlayerScript").GetComponent<PlayerControlScript>();
     }
 
     private void Awake()
@@ -71,7 +71,7 @@ public class PurchaseGunScript : MonoBehaviour
         Debug.Log("in upgrae");
         // Repeats the lookup from Start so PlayerScript is set even when this is called before
         // Start has run.
-        PlayerScript = GameObject.FindGameObjectWithTag("PlayerScript").gameObject.GetComponent<PlayerControlScript>();
+        PlayerScript = GameObject.FindGameObjectWithTag("PlayerScript").GetComponent<PlayerControlScript>();
         GunsPrice = Constant.GunsPrice;
         totalCash = PreferenceManager.GetGameGold();
         pistolGunPrice.text = GunsPrice[2].ToString();

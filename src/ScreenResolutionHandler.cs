@@ -22,7 +22,7 @@ public class ScreenResolutionHandler : MonoBehaviour
 
     public void Start()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         Vector3 scale = this.transform.localScale;
         // Only x is stretched. For example, with a design ratio of 800/480 ≈ 1.667 on a 2.0
         // screen, the x scale becomes about 1.2.

@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return ownTransform; } }
 		public string tag { get; set; }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return activeValue; } }
 
