@@ -45,8 +45,7 @@ public class HeroTankScript : MonoBehaviour {
 			else
 			{
 				float angle = UtilMethods.getAngle(UnityEngine.Camera.main.ScreenToWorldPoint(Input.mousePosition), transform.position);
-				// Converts radians to degrees, since 57.29578 is 180/π.
-				float angleInDegrees = 57.29578f*angle;
+				float angleInDegrees = Mathf.Rad2Deg*angle;
 				transform.localRotation = Quaternion.Euler(  0f, 0f,  angleInDegrees );
 			}
 						

@@ -72,9 +72,9 @@ public class RandomMovement : MonoBehaviour
 	void calculateStartingRotation()
 	{
 		// Picks the point nearest the current progress. With progress 0.5 and 5 points, that is
-		// index 2. 57.29578 converts radians to degrees.
+		// index 2.
 		float angle = UtilMethods.getAngle (path[(int)(currentPathPercentage * (pathSize-1))].position, transform.position);
-		float zAngle = 57.29578f * angle;
+		float zAngle = Mathf.Rad2Deg * angle;
 		lastAngle = zAngle;
 	}
 

@@ -16,8 +16,8 @@ public class ScreenResolutionHandler : MonoBehaviour
     /// Static, so every instance shares these values. They keep 800 x 480 unless all four walls are
     /// assigned.
     /// </summary>
-    public static float screenWorldWidth = 800.0f;   // Screen WorldWidth
-    public static float screenWorldHeight = 480.0f;  // Screen WorldHeight
+    public static float screenWorldWidth = Constant.SCREEN_WIDTH;   // Screen WorldWidth
+    public static float screenWorldHeight = Constant.SCREEN_HEIGHT;  // Screen WorldHeight
     
 
     public void Start()

@@ -166,7 +166,7 @@ public class MotionTests : GameTest
 		Assert.True(Find("HUD").transform.FindChild("LevelFailPanel").gameObject.activeSelf);
 	}
 
-	// The mend: the end callback follows every StartMoveAnimation once all of its objects have arrived.
+	// The end callback follows every StartMoveAnimation once all of its objects have arrived.
 	[Fact]
 	public void MoveEndCallbackFiresOncePerStartAfterAllObjectsArrive()
 	{
